@@ -4,7 +4,6 @@ using System.IO;
 using System.Text;
 using Newtonsoft.Json;
 using System.Text.Json;
-using IXRERIA.Core.EventBusLog;
 
 namespace IXRERIA.Core
 {
