@@ -148,6 +148,7 @@ namespace IXRERIA.Core
             DataTable dt = new DataTable("myTableName");
             DataColumn mycolumn;
             DataRow myrow;
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             StreamReader sr = new StreamReader(strpath, Encoding.GetEncoding("gb2312"));
             sr.ReadLine();
             sr.ReadLine();

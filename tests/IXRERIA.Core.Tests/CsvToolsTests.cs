@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Text;
 using IXRERIA.Core;
 using Xunit;
 
@@ -35,6 +37,29 @@ namespace IXRERIA.Core.Tests
             Assert.True(File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "wwwroot", "csv", Path.GetFileName(webPath))));
 
             Assert.Null(CsvTools.Export(new List<object> { new object() }, Titles, path));
+        }
+
+        [Fact]
+        public void ReadCsvTxtDecodesGb2312AndRenamesRepeatedColumns()
+        {
+            byte[] chinese = { 0xD6, 0xD0, 0xCE, 0xC4 }; // "中文" in gb2312
+            byte[] content = Encoding.ASCII.GetBytes(
+                    "Program export\r\nVersion 1\r\n;;;;;\r\n" +
+                    "EndPosition X [mm];EndPosition X [mm];SpeedZ;SpeedZ;Spray/Time;Name\r\n" +
+                    "1.5;2.5;10;20;3;")
+                .Concat(chinese)
+                .Concat(Encoding.ASCII.GetBytes("\r\n4;5;6;7;8;abc\r\n"))
+                .ToArray();
+            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "import.csv");
+            File.WriteAllBytes(path, content);
+
+            var table = CsvTools.readCsvTxt(path);
+
+            Assert.Equal(new[] { "endpositionx", "endpositionx1", "speedz1", "speedz2", "spraytime", "name" },
+                table.Columns.Cast<System.Data.DataColumn>().Select(c => c.ColumnName));
+            Assert.Equal(2, table.Rows.Count);
+            Assert.Equal(new object[] { "1.5", "2.5", "10", "20", "3", "中文" }, table.Rows[0].ItemArray);
+            Assert.Equal(new object[] { "4", "5", "6", "7", "8", "abc" }, table.Rows[1].ItemArray);
         }
     }
 }
