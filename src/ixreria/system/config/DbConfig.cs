@@ -23,28 +23,28 @@ namespace IXRERIA.Core.ixreria.system.config
         FileInfo dbfile = new FileInfo(filePath);
         Console.WriteLine("config.db path：" + filePath);
 
-        // On first run the database is copied from the bundled template; the copy refuses to
-        // overwrite, so two threads racing here can make one throw and return null.
-        if (!dbfile.Exists)
-        {
-          string originalfile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory ?? "", "config.db.src");
-          if (!File.Exists(originalfile))
-          {
-            Console.ForegroundColor = ConsoleColor.Red;
-            Console.WriteLine("未找到配置文件:" + originalfile);
-            Console.ResetColor();
-            // Returns null rather than throwing, so callers must check for a missing template.
-            return null;
-          }
-          if (!dbfile.Directory.Exists)
-          {
-            dbfile.Directory.Create();
-          }
-          File.Copy(originalfile, filePath, false);
-        }
         string connString = "Data Source=" + filePath;
         lock (oLock)
         {
+          // On first run the database is copied from the bundled template. The copy refuses to
+          // overwrite, so it happens under the lock, where only the first caller finds no file.
+          if (!dbfile.Exists)
+          {
+            string originalfile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory ?? "", "config.db.src");
+            if (!File.Exists(originalfile))
+            {
+              Console.ForegroundColor = ConsoleColor.Red;
+              Console.WriteLine("未找到配置文件:" + originalfile);
+              Console.ResetColor();
+              // Returns null rather than throwing, so callers must check for a missing template.
+              return null;
+            }
+            if (!dbfile.Directory.Exists)
+            {
+              dbfile.Directory.Create();
+            }
+            File.Copy(originalfile, filePath, false);
+          }
           // Rechecked inside the lock so concurrent first calls share one instance and register
           // the hook once.
           if (fsql == null)
