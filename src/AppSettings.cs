@@ -41,7 +41,7 @@ namespace IXRERIA.Core
                 // Round-trips the text through Json.NET so the strict JsonDocument parser below
                 // gets plain JSON, since System.Text.Json by default rejects comments and trailing
                 // commas that Json.NET accepts.
-                var setting = JsonConvert.DeserializeObject(strAllSetting);
+                var setting = JsonConvert.DeserializeObject(strAllSetting, new JsonSerializerSettings { DateParseHandling = DateParseHandling.None });
                 string strConfig = JsonConvert.SerializeObject(setting);
                 var jsonDoc = JsonDocument.Parse(strConfig);
                 var jsonElement = jsonDoc.RootElement;
@@ -57,6 +57,7 @@ namespace IXRERIA.Core
             catch (Exception ex)
             {
                 Console.WriteLine("配置文件格式不正确");
+                Log.Error(ex);
             }
         }
 

@@ -35,10 +35,10 @@ namespace IXRERIA.Core
                     outputFileInfo.Directory.Create();
                 }
 
-                //清除过去生成的文件
+                //清除过去生成的文件，只在系统自动生成的目录中
                 foreach (FileInfo fi in outputFileInfo.Directory.GetFiles())
                 {
-                    if (fi.Name.EndsWith(".csv"))
+                    if (cWebPath != cFilePath && fi.Name.EndsWith(".csv"))
                     {
                         if ((DateTime.Now - fi.CreationTime).TotalMinutes > 60)
                         {
@@ -112,7 +112,7 @@ namespace IXRERIA.Core
                                 }
 
                             }
-                            if (val_d_type.EndsWith("string", StringComparison.CurrentCultureIgnoreCase) || val_d_type.Equals("datetime", StringComparison.CurrentCultureIgnoreCase))
+                            if (val_d_type.EndsWith("string", StringComparison.CurrentCultureIgnoreCase) || val_d_type.EndsWith("datetime", StringComparison.CurrentCultureIgnoreCase))
                             {
                                 if (val_d_t.IndexOf("\"") >= 0) val_d_t = val_d_t.Replace("\"", "\"\"");
                                 src.Append("\"" + val_d_t + "\"");
@@ -149,7 +149,7 @@ namespace IXRERIA.Core
             DataColumn mycolumn;
             DataRow myrow;
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-            StreamReader sr = new StreamReader(strpath, Encoding.GetEncoding("gb2312"));
+            using StreamReader sr = new StreamReader(strpath, Encoding.GetEncoding("gb2312"));
             sr.ReadLine();
             sr.ReadLine();
             string strLine;
@@ -285,7 +285,7 @@ namespace IXRERIA.Core
                 else
                 {
                     myrow = dt.NewRow();
-                    for (int j = 0; j < count; j++)
+                    for (int j = 0; j < count && j < abc.Length; j++)
                     {
                         myrow[j] = abc[j];
                     }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Text;
 using System.Xml;
@@ -12,6 +13,9 @@ namespace IXRERIA.Core
     /// <typeparam name="T"></typeparam>
     public class XmlSerialize<T> : IDisposable
     {
+        // Serializers built with a root attribute are not cached by the framework, so each root name
+        // keeps its own one here.
+        private static readonly ConcurrentDictionary<string, XmlSerializer> rootSerializers = new ConcurrentDictionary<string, XmlSerializer>();
         public XmlSerialize() { }
         /// <summary>
         /// 序列化
@@ -62,7 +66,7 @@ namespace IXRERIA.Core
                 if (string.IsNullOrWhiteSpace(xmlRootAttribute))
                     xmlser = new XmlSerializer(typeof(T));
                 else
-                    xmlser = new XmlSerializer(typeof(T), new XmlRootAttribute(xmlRootAttribute));
+                    xmlser = rootSerializers.GetOrAdd(xmlRootAttribute, name => new XmlSerializer(typeof(T), new XmlRootAttribute(name)));
                 //解析数据到TextReader
                 using (StringReader sr = new StringReader(xmlContent))
                 {

@@ -27,9 +27,14 @@ namespace IXRERIA.Core.Tests
                 ["count"] = 5,
             };
             string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "export", "rows.csv");
+            string other = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "export", "other.csv");
+            Directory.CreateDirectory(Path.GetDirectoryName(other));
+            File.WriteAllText(other, "kept");
+            File.SetCreationTime(other, DateTime.Now.AddHours(-2));
 
             Assert.Equal(path, CsvTools.Export(new List<object> { row }, Titles, path));
             Assert.Equal(new[] { "\"Time\",\"Say \"\"hi\"\"\",\"Count\"", "\"2024-01-02\",\"a \"\"quote\"\"\",5" }, File.ReadAllLines(path));
+            Assert.True(File.Exists(other));
 
             string webPath = CsvTools.Export(new List<object> { row }, Titles, null);
             Assert.StartsWith("/csv/", webPath);
@@ -48,7 +53,7 @@ namespace IXRERIA.Core.Tests
                     "EndPosition X [mm];EndPosition X [mm];SpeedZ;SpeedZ;Spray/Time;Name\r\n" +
                     "1.5;2.5;10;20;3;")
                 .Concat(chinese)
-                .Concat(Encoding.ASCII.GetBytes("\r\n4;5;6;7;8;abc\r\n"))
+                .Concat(Encoding.ASCII.GetBytes("\r\n4;5;6;7;8;abc\r\n9;10\r\n"))
                 .ToArray();
             string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "import.csv");
             File.WriteAllBytes(path, content);
@@ -57,9 +62,10 @@ namespace IXRERIA.Core.Tests
 
             Assert.Equal(new[] { "endpositionx", "endpositionx1", "speedz1", "speedz2", "spraytime", "name" },
                 table.Columns.Cast<System.Data.DataColumn>().Select(c => c.ColumnName));
-            Assert.Equal(2, table.Rows.Count);
+            Assert.Equal(3, table.Rows.Count);
             Assert.Equal(new object[] { "1.5", "2.5", "10", "20", "3", "中文" }, table.Rows[0].ItemArray);
             Assert.Equal(new object[] { "4", "5", "6", "7", "8", "abc" }, table.Rows[1].ItemArray);
+            Assert.Equal(new object[] { "9", "10", DBNull.Value, DBNull.Value, DBNull.Value, DBNull.Value }, table.Rows[2].ItemArray);
         }
     }
 }

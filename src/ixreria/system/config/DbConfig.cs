@@ -59,6 +59,7 @@ namespace IXRERIA.Core.ixreria.system.config
       }
       catch (Exception ex)
       {
+        Log.Error(ex);
         return null;
       }
     }
