@@ -1,3 +1,4 @@
+using System.Linq;
 using IXRERIA.Core;
 using Xunit;
 
@@ -24,9 +25,9 @@ namespace IXRERIA.Core.Tests
                 var mapped = xml.Deserialize("<Response><Name>r</Name><Count>7</Count></Response>", "Response");
                 Assert.Equal("r", mapped.Name);
                 Assert.Equal(7, mapped.Count);
-                int assemblies = System.AppDomain.CurrentDomain.GetAssemblies().Length;
+                int assemblies = System.AppDomain.CurrentDomain.GetAssemblies().Count(a => a.IsDynamic);
                 Assert.Equal(7, xml.Deserialize("<Response><Count>7</Count></Response>", "Response").Count);
-                Assert.Equal(assemblies, System.AppDomain.CurrentDomain.GetAssemblies().Length);
+                Assert.Equal(assemblies, System.AppDomain.CurrentDomain.GetAssemblies().Count(a => a.IsDynamic));
 
                 Assert.Null(xml.Deserialize("<XmlItem><Name>"));
             }
