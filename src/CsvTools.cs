@@ -25,9 +25,9 @@ namespace IXRERIA.Core
                 if (string.IsNullOrWhiteSpace(cFilePath))
                 {
                     string cFileName = Guid.NewGuid().ToString("N") + ".csv";
-                    string cFolerName = "csv";
-                    cWebPath = "/" + cFolerName + "/" + cFileName;
-                    cFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "wwwroot", cFolerName, cFileName);
+                    string cFolderName = "csv";
+                    cWebPath = "/" + cFolderName + "/" + cFileName;
+                    cFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "wwwroot", cFolderName, cFileName);
                 }
                 FileInfo outputFileInfo = new FileInfo(cFilePath);
                 if (!outputFileInfo.Directory.Exists)
@@ -61,7 +61,6 @@ namespace IXRERIA.Core
                         {
                             srcTitle.Append(",");
                         }
-                        var key = item.Key;
                         var val = item.Value;
                         var title = val.Value;
                         if (title.IndexOf("\"") >= 0) title = title.Replace("\"", "\"\"");
@@ -73,7 +72,6 @@ namespace IXRERIA.Core
                     //添加数据
                     foreach (var item in list)
                     {
-                        var proList = item.GetType().GetProperties();
                         var scList = item as ICollection<KeyValuePair<string, object>>;
                         StringBuilder src = new StringBuilder();
                         Dictionary<string, object> dic = new Dictionary<string, object>();
@@ -155,10 +153,10 @@ namespace IXRERIA.Core
             string strLine;
             while (null != (strLine = sr.ReadLine()))
             {
-                string detalell = strLine.Replace(";", ",").Replace(",", "");
-                if (detalell == "" || detalell == null)
+                string content = strLine.Replace(";", ",").Replace(",", "");
+                if (content == "" || content == null)
                     continue;
-                string[] abc = strLine.Split(';');
+                string[] cells = strLine.Split(';');
                 if (First)//将第一行作为标题
                 {
                     First = false;
@@ -168,7 +166,7 @@ namespace IXRERIA.Core
                     int Mode = 0;
                     int SprayAmount = 0;
                     int SprayTime = 0;
-                    int endpostionz = 1;
+                    int endpositionz = 1;
                     int speedz = 1;
                     int waveheight = 1;
                     int solderingtime = 1;
@@ -177,11 +175,11 @@ namespace IXRERIA.Core
                     int tool = 1;
                     int zwhilemoving = 1;
 
-                    count = abc.Length;
-                    for (int i = 0; i < abc.Length; i++)
+                    count = cells.Length;
+                    for (int i = 0; i < cells.Length; i++)
                     {
 
-                        string text = abc[i].Replace(" ", "").Replace("/", "").ToLower();
+                        string text = cells[i].Replace(" ", "").Replace("/", "").ToLower();
                         if (text.Contains("["))
                         {
                             text = text.Substring(0, text.IndexOf("["));
@@ -238,8 +236,8 @@ namespace IXRERIA.Core
                         }
                         if (text == "endpositionz")
                         {
-                            text += endpostionz.ToString();
-                            endpostionz++;
+                            text += endpositionz.ToString();
+                            endpositionz++;
                         }
                         if (text == "speedz")
                         {
@@ -285,9 +283,9 @@ namespace IXRERIA.Core
                 else
                 {
                     myrow = dt.NewRow();
-                    for (int j = 0; j < count && j < abc.Length; j++)
+                    for (int j = 0; j < count && j < cells.Length; j++)
                     {
-                        myrow[j] = abc[j];
+                        myrow[j] = cells[j];
                     }
                     dt.Rows.Add(myrow);
                 }
