@@ -74,14 +74,14 @@ namespace IXRERIA.Core
                 {
                     return;
                 }
-                foreach (var iterm in e.EnumerateObject())
+                foreach (var property in e.EnumerateObject())
                 {
-                    string path = parent + ":" + iterm.Name;
+                    string path = parent + ":" + property.Name;
 
-                    switch (iterm.Value.ValueKind)
+                    switch (property.Value.ValueKind)
                     {
                         case JsonValueKind.Object:
-                            SetDicValues(iterm.Value, path, dic);
+                            SetDicValues(property.Value, path, dic);
                             break;
                         case JsonValueKind.String:
                         case JsonValueKind.Number:
@@ -93,7 +93,7 @@ namespace IXRERIA.Core
                             var key = path.Trim(':').ToLower().Trim();
                             // Numbers keep their raw text, so "3.5" later fails GetInt and yields
                             // 0.
-                            var val = iterm.Value.ToString();
+                            var val = property.Value.ToString();
                             // Keys that differ only in letter case collapse to one entry. The
                             // first one found wins.
                             if (!dic.ContainsKey(key))
@@ -248,8 +248,8 @@ namespace IXRERIA.Core
                 }
 
                 // Only whole numbers in int range parse. Decimals or overflowing values give 0.
-                int bret = int.TryParse(ret, out bret) ? bret : 0;
-                return bret;
+                int iret = int.TryParse(ret, out iret) ? iret : 0;
+                return iret;
             }
             catch (Exception e)
             {
