@@ -28,7 +28,7 @@ namespace IXRERIA.Core
                     {
                         var factory = new NLog.LogFactory();
                         var configFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory ?? "", "NLog_" + cKey + ".config");
-                        factory.Configuration = new global::NLog.Config.XmlLoggingConfiguration(configFile);
+                        factory.Configuration = new NLog.Config.XmlLoggingConfiguration(configFile);
                         rlogger = factory.GetCurrentClassLogger();
                         dic.Add(cKey, rlogger);
                     }
