@@ -45,10 +45,9 @@ namespace IXRERIA.Core
             try
             {
                 if (null == cSrc) return null;
-                string cRet = BitConverter
+                return BitConverter
                         .ToString(System.Security.Cryptography.SHA1.Create().ComputeHash(Encoding.UTF8.GetBytes(cSrc)))
                         .Replace("-", "").ToLower();
-                return cRet;
             }
             catch (Exception)
             {
@@ -181,8 +180,7 @@ namespace IXRERIA.Core
                     using (ICryptoTransform decryptor = rm.CreateDecryptor())
                     {
                         byte[] result = decryptor.TransformFinalBlock(SourceByte, 0, SourceByte.Length);
-                        string cRet = System.Text.Encoding.UTF8.GetString(result);
-                        return cRet;
+                        return System.Text.Encoding.UTF8.GetString(result);
                     }
                 }
             }
