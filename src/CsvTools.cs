@@ -36,13 +36,16 @@ namespace IXRERIA.Core
                 }
 
                 //清除过去生成的文件，只在系统自动生成的目录中
-                foreach (FileInfo fi in outputFileInfo.Directory.GetFiles())
+                if (cWebPath != cFilePath)
                 {
-                    if (cWebPath != cFilePath && fi.Name.EndsWith(".csv"))
+                    foreach (FileInfo fi in outputFileInfo.Directory.GetFiles())
                     {
-                        if ((DateTime.Now - fi.CreationTime).TotalMinutes > 60)
+                        if (fi.Name.EndsWith(".csv"))
                         {
-                            fi.Delete();
+                            if ((DateTime.Now - fi.CreationTime).TotalMinutes > 60)
+                            {
+                                fi.Delete();
+                            }
                         }
                     }
                 }
